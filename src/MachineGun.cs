@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MachineGun : Weapon {
+
+
+    public override void Shot(int lv, GameController gc, Rocket rocket) {
+        GameObject bullet = CreateBullet(gc);
+        // z is dropped to 0 so bullets stay on the game plane.
+        bullet.transform.position = new Vector3(transform.position.x, transform.position.y);
+
+        Quaternion roket = rocket.Body.transform.rotation;
+        // Fires along the rocket body's facing.
+        Vector3 speed = roket * new Vector3(0, SHOT_SPEED, 0);
+        bullet.GetComponent<Rigidbody>().AddForce(speed);
+    }
+
+}
