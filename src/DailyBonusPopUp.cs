@@ -27,9 +27,9 @@ public class DailyBonusPopUp : MonoBehaviour {
 	public void Hide() {
 		gameObject.SetActive (false);
 		int type = LoginBonusManager.GetBonusType() - 1;
-		// The review prompt shows when closing on bonus type 6 and the flag allows it, then is
-		// recorded.
-		if(type == 5 && DataManager.WasReview(DataManager.Review.DailyBonus)){ 
+		// The review prompt shows once, when closing on bonus type 6 before it was ever shown, then
+		// is recorded.
+		if(type == 5 && !DataManager.WasReview(DataManager.Review.DailyBonus)){ 
             PopUpManager.ShowReview();
             DataManager.PopedReview(DataManager.Review.DailyBonus);
         }

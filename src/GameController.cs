@@ -11,6 +11,7 @@ public class GameController : MonoBehaviour {
 
     private Rocket rocket;
     private DebrisBorner debris;
+    private BackLineRenderer backLine;
     private EffectBorner fx;
     
     [SerializeField] private GameUiConrtoller ui;
@@ -54,6 +55,7 @@ public class GameController : MonoBehaviour {
         AnalyticsManager.LogScreen("Game", nameof(GameController));
         data = new GameData();
         debris = GetComponent<DebrisBorner>();
+        backLine = GetComponent<BackLineRenderer>();
         fx = GetComponent<EffectBorner>();
         // The selected rocket is loaded here, so Awake must finish before anything reads rocket.
         rocket = RocketManager.LoadRocket(RocketManager.SelectedRocketId).GetComponent<Rocket>();
@@ -128,6 +130,7 @@ public class GameController : MonoBehaviour {
             ChangeGameColor();
         
         debris.UpdateFrame(Time.deltaTime);
+        backLine.UpdateFrame(Time.deltaTime);
     }
     
     #endregion

@@ -113,6 +113,7 @@ public class GameUiConrtoller : GameBehaviour {
         
     public void UpdateAttack(int attackLv) {
         attackTx.text = attackLv.ToString("N0");
+        attackBlink.Blink();
     }
 
 

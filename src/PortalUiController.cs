@@ -150,7 +150,7 @@ public class PortalUiController : MonoBehaviour {
 
 		// Needs at least 9 unlocked rockets. PopedReview marks the prompt so this branch is not
 		// repeated for UnlockBall.
-		if(DataManager.WasReview(DataManager.Review.UnlockBall) && unlockCount > 8){
+		if(!DataManager.WasReview(DataManager.Review.UnlockBall) && unlockCount > 8){
 			PopUpManager.ShowReview();
 			DataManager.PopedReview(DataManager.Review.UnlockBall);
 		}

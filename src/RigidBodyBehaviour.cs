@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Rigidbody object that can be paused. Pausing makes the body kinematic, and resuming applies the
-/// saved velocities back as impulses.
+/// Rigidbody object that can be paused. Pausing makes the body kinematic, and resuming gives the
+/// saved velocities back unchanged.
 /// </summary>
 public class RigidBodyBehaviour : GameBehaviour
 {
@@ -29,10 +29,9 @@ public class RigidBodyBehaviour : GameBehaviour
     public virtual void OnResumeGame()
     {
         rb.isKinematic = false;
-        // The impulse is scaled by 1 / mass, so the restored speed matches the old one only when
-        // the mass is 1.
-        rb.AddForce(savedVelocity, ForceMode.Impulse);
-        rb.AddTorque(savedAngularVelocity, ForceMode.Impulse);
+        // VelocityChange ignores the mass, so every body resumes at the speed it had.
+        rb.AddForce(savedVelocity, ForceMode.VelocityChange);
+        rb.AddTorque(savedAngularVelocity, ForceMode.VelocityChange);
     }
 
 }
