@@ -10,12 +10,7 @@ public static class GameScene
 {
     public static void Build()
     {
-        var cameraRoot = global::Build.Root("Main Camera");
-        cameraRoot.tag = "MainCamera";
-        cameraRoot.transform.position = new Vector3(0, 0, -10);
-        var camera = cameraRoot.AddComponent<Camera>();
-        camera.orthographic = true;
-        camera.orthographicSize = 20;
+        var cameraRoot = InitScene.MainCamera();
 
         GameController gc = null;
         var uiRoot = global::Build.Root("UI");
