@@ -71,13 +71,6 @@ namespace UnityEngine
             if (routine != null && routine.owner == this)
                 routine.finished = true;
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (var co in Player.coroutines)
-                if (co.owner == this)
-                    co.finished = true;
-        }
     }
 
     public class YieldInstruction { }

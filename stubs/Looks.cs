@@ -62,8 +62,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-
-        public Vector3 GetPosition(int index) => positions[index];
     }
 
     public struct GradientColorKey
@@ -126,12 +124,6 @@ namespace UnityEngine
             if (playing)
                 paused = true;
             playing = false;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-            paused = false;
         }
 
         public MainModule main => new MainModule(this);

@@ -19,13 +19,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Values[key] = value;
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value) => Values[key] = value;
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
@@ -33,21 +26,14 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Values[key] = value ?? "";
 
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key) => Values.Remove(key);
-
-        public static void DeleteAll() => Values.Clear();
-
         /// <summary>One line a key: type, key and value separated by tabs, escaped.</summary>
         public static void Save()
         {
             var text = new StringBuilder();
             foreach (var pair in Values)
             {
-                string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture)
-                    : pair.Value is int i ? i.ToString(CultureInfo.InvariantCulture) : (string)pair.Value;
+                string type = pair.Value is int ? "i" : "s";
+                string value = pair.Value is int i ? i.ToString(CultureInfo.InvariantCulture) : (string)pair.Value;
                 text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -76,8 +62,6 @@ namespace UnityEngine
                     string key = Unescape(parts[1]), value = Unescape(parts[2]);
                     if (parts[0] == "i")
                         values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                    else if (parts[0] == "f")
-                        values[key] = float.Parse(value, CultureInfo.InvariantCulture);
                     else
                         values[key] = value;
                 }
