@@ -58,8 +58,6 @@ namespace UnityEngine
             HierarchyChanged(was);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -97,23 +95,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c))
-                    return c;
-            return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var found = new List<T>();
-            foreach (var c in components)
-                if (c is T t)
-                    found.Add(t);
-            return found.ToArray();
-        }
-
         /// <summary>Depth first, this object first; only objects active in the hierarchy unless includeInactive.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -125,20 +106,6 @@ namespace UnityEngine
             foreach (var child in transform.children)
             {
                 var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-                if (found != null)
-                    return found;
-            }
-            return default;
-        }
-
-        /// <summary>This object, then its parents; only objects active in the hierarchy unless includeInactive.</summary>
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                if (!includeInactive && !t.gameObject.activeInHierarchy)
-                    continue;
-                var found = t.gameObject.GetComponent<T>();
                 if (found != null)
                     return found;
             }

@@ -1,5 +1,6 @@
 // A plain stand-in for Unity's rendering parts: renderers, materials, particle systems, lines, gradients, textures, sprites and screenshots.
 using System;
+using System.Buffers.Binary;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -54,12 +55,6 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[2];
-
-        public int positionCount
-        {
-            get => positions.Length;
-            set => Array.Resize(ref positions, value);
-        }
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
     }
@@ -189,12 +184,10 @@ namespace UnityEngine
             if (data == null || data.Length < 24 || data[0] != 0x89 || Encoding.ASCII.GetString(data, 1, 3) != "PNG"
                 || Encoding.ASCII.GetString(data, 12, 4) != "IHDR")
                 return false;
-            width = BigEndian(data, 16);
-            height = BigEndian(data, 20);
+            width = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(16));
+            height = BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(20));
             return true;
         }
-
-        static int BigEndian(byte[] data, int at) => data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
     }
 
     public class Sprite : Object
@@ -233,8 +226,8 @@ namespace UnityEngine
             using var png = new MemoryStream();
             png.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 });
             var header = new byte[13];
-            PutBigEndian(header, 0, width);
-            PutBigEndian(header, 4, height);
+            BinaryPrimitives.WriteInt32BigEndian(header, width);
+            BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), height);
             header[8] = 8;
             header[9] = 2;
             Chunk(png, "IHDR", header);
@@ -255,7 +248,7 @@ namespace UnityEngine
         static void Chunk(Stream png, string type, byte[] data)
         {
             var head = new byte[8];
-            PutBigEndian(head, 0, data.Length);
+            BinaryPrimitives.WriteInt32BigEndian(head, data.Length);
             Encoding.ASCII.GetBytes(type, 0, 4, head, 4);
             png.Write(head);
             png.Write(data);
@@ -263,7 +256,7 @@ namespace UnityEngine
             crc = Crc(crc, head, 4, 4);
             crc = Crc(crc, data, 0, data.Length);
             var tail = new byte[4];
-            PutBigEndian(tail, 0, (int)~crc);
+            BinaryPrimitives.WriteUInt32BigEndian(tail, ~crc);
             png.Write(tail);
         }
 
@@ -276,14 +269,6 @@ namespace UnityEngine
                     crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
             }
             return crc;
-        }
-
-        static void PutBigEndian(byte[] into, int at, int value)
-        {
-            into[at] = (byte)(value >> 24);
-            into[at + 1] = (byte)(value >> 16);
-            into[at + 2] = (byte)(value >> 8);
-            into[at + 3] = (byte)value;
         }
     }
 }

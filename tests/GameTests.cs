@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Session;
 
 /// <summary>
 /// Jobs 14 to 19: a run from its start, typed as a player would; objects that must be in a given
@@ -12,11 +12,9 @@ using Object = UnityEngine.Object;
 /// </summary>
 public class GameTests
 {
-    private static GameController Gc => Session.Find<GameController>();
-    private static Rocket Rocket => Session.Find<Rocket>();
-
-    private static RocketData Data =>
-        (RocketData)typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Rocket);
+    // The type's name is the property's, so the using static import can't serve it.
+    private static Rocket Rocket => Session.Rocket;
+    private static RocketData Data => RocketData(Rocket);
 
     /// <summary>
     /// A later game (the tutorial done) with the rocket unlocked and selected; the portal clicks
@@ -34,22 +32,6 @@ public class GameTests
         s.Run(portal);
         s.Run("click Start", "wait 0.1");
         return s;
-    }
-
-    /// <summary>
-    /// A copy of a falling prefab, placed as DebrisBorner.BornDebri does.
-    /// </summary>
-    private static GameObject Drop(GameObject origin, float x, float y, float scale = 1f)
-    {
-        var o = Object.Instantiate(origin);
-        o.transform.position = new Vector3(x, y);
-        o.GetComponent<DebriBehaviour>().GameController = Gc;
-        if (scale != 1f)
-        {
-            o.transform.localScale = new Vector3(scale, scale, scale);
-            o.GetComponent<Rigidbody>().mass = scale;
-        }
-        return o;
     }
 
     private static int Count<T>() where T : Component => Object.FindObjectsOfType<T>().Length;

@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static Session;
 
 /// <summary>
 /// Jobs 20 to 23 and 25: pause, death and continue, the result, the app in the background and the
@@ -11,21 +12,12 @@ using Xunit;
 /// </summary>
 public class RunEndTests
 {
-    private static GameController Gc => Session.Find<GameController>();
-    private static Rocket Rocket => Session.Find<Rocket>();
-
-    private static GameObject Drop(GameObject origin, Vector3 at)
-    {
-        var o = UnityEngine.Object.Instantiate(origin);
-        o.transform.position = at;
-        o.GetComponent<DebriBehaviour>().GameController = Gc;
-        return o;
-    }
+    private static Rocket Rocket => Session.Rocket;
 
     private static void Meteors()
     {
         for (int i = 0; i < 4; i++)
-            Drop(Prefabs.Meteo, Rocket.transform.position + new Vector3(0, 2 + i * 3, 0));
+            Drop(Prefabs.Meteo, Rocket.transform.position.x, Rocket.transform.position.y + 2 + i * 3);
     }
 
     /// <summary>
@@ -34,11 +26,6 @@ public class RunEndTests
     private static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    private static RocketData RocketData(Rocket rocket)
-    {
-        return (RocketData)typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rocket);
     }
 
     /// <summary>
@@ -62,10 +49,8 @@ public class RunEndTests
     {
         var s = Session.AtPortal(() => { DataManager.EndTutorial(); DataManager.AcceptGdpr(); });
         s.Run("click Start", "wait 0.1");
-        Drop(Prefabs.Coin, Rocket.transform.position + Vector3.up);
-        var debri = Drop(Prefabs.Debri, new Vector3(-9, 15, 0));
-        debri.transform.localScale = new Vector3(3, 3, 3);
-        debri.GetComponent<Rigidbody>().mass = 3;
+        Drop(Prefabs.Coin, Rocket.transform.position.x, Rocket.transform.position.y + 1);
+        var debri = Drop(Prefabs.Debri, -9, 15, 3);
         var line = UnityEngine.Object.FindObjectsOfType<LineRenderer>().First(l => l.transform.position.y > 10).transform;
         float y = line.position.y;
         s.Run("wait 0.5");
@@ -131,7 +116,7 @@ public class RunEndTests
         var s = Session.AtPortal(() => { DataManager.AcceptGdpr(); DataManager.PopedReview(DataManager.Review.Score); });
         Advertisement.HasFill = false;
         s.Run("click Start", "wait 4.1", "click Go");
-        Drop(Prefabs.Coin, Rocket.transform.position + Vector3.up);
+        Drop(Prefabs.Coin, Rocket.transform.position.x, Rocket.transform.position.y + 1);
         s.Run("wait 0.5");
         Set(Gc.Data, "score", 40000UL);
         Meteors();
@@ -207,7 +192,7 @@ public class RunEndTests
     {
         var s = Session.AtPortal(() => DataManager.EndTutorial());
         s.Run("click Start", "wait 0.1");
-        Drop(Prefabs.Coin, Rocket.transform.position + Vector3.up);
+        Drop(Prefabs.Coin, Rocket.transform.position.x, Rocket.transform.position.y + 1);
         s.Run("wait 0.3");
         var data = Gc.Data;
         var score = data.Score;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -83,6 +84,41 @@ public class Session
     public static string Text(string name)
     {
         return Active(name).GetComponent<Text>().text;
+    }
+
+    public static GameController Gc
+    {
+        get { return Find<GameController>(); }
+    }
+
+    public static Rocket Rocket
+    {
+        get { return Find<Rocket>(); }
+    }
+
+    /// <summary>
+    /// The rocket's energy and attack, which Rocket keeps to itself.
+    /// </summary>
+    public static RocketData RocketData(Rocket rocket)
+    {
+        return (RocketData)typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rocket);
+    }
+
+    /// <summary>
+    /// A copy of a falling prefab, placed as DebrisBorner.BornDebriBehaviour does; a large one gets
+    /// the scale and mass BornDebri gives it.
+    /// </summary>
+    public static GameObject Drop(GameObject origin, float x, float y, float scale = 1f)
+    {
+        var o = UnityEngine.Object.Instantiate(origin);
+        o.transform.position = new Vector3(x, y);
+        o.GetComponent<DebriBehaviour>().GameController = Gc;
+        if (scale != 1f)
+        {
+            o.transform.localScale = new Vector3(scale, scale, scale);
+            o.GetComponent<Rigidbody>().mass = scale;
+        }
+        return o;
     }
 
     public static string Scene
