@@ -2,15 +2,17 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the Game scene holds: the camera, the run's controller with its spawners, the back debris,
-/// the game UI and the 2D contact check. The UI is built first so its Start runs before the
-/// controller's (the controller's Start writes into the UI and opens the first-play pause).
+/// What the Game scene holds: the camera, the pop-ups, the run's controller with its spawners, the
+/// back debris, the game UI and the 2D contact check. The UI is built first so its Start runs
+/// before the controller's (the controller's Start writes into the UI and opens the first-play
+/// pause).
 /// </summary>
 public static class GameScene
 {
     public static void Build()
     {
         var cameraRoot = InitScene.MainCamera();
+        var popUps = InitScene.PopUps();
 
         GameController gc = null;
         var uiRoot = global::Build.Root("UI");
@@ -55,6 +57,7 @@ public static class GameScene
         global::Build.Object("TestBlock", testRoot.transform, 0.5f, -40).AddComponent<BoxCollider2D>();
 
         cameraRoot.SetActive(true);
+        popUps.SetActive(true);
         uiRoot.SetActive(true);
         gameRoot.SetActive(true);
         testRoot.SetActive(true);

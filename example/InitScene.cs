@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The first scene: the splash, and the object kept across scenes with the app's managers and
-/// the pop-ups, each hidden at first.
+/// The first scene: the splash, and the object kept across scenes with the app's managers. The
+/// pop-ups, each hidden at first, are built in every scene that shows them.
 /// </summary>
 public static class InitScene
 {
@@ -55,9 +55,19 @@ public static class InitScene
             clips[i] = AudioClip.Create(names[i], 1, 1, 44100, false);
         global::Build.Set(audio, "seClips", clips);
         app.AddComponent<IapManager>();
-        var popUp = app.AddComponent<PopUpManager>();
+        return app;
+    }
 
-        var canvas = global::Build.Canvas(app.transform);
+    /// <summary>
+    /// The scene's PopUpManager with its pop-ups, under an inactive root "PopUps" that the scene
+    /// activates first, so that Instance is this scene's before the others start.
+    /// </summary>
+    public static GameObject PopUps()
+    {
+        var root = global::Build.Root("PopUps");
+        var popUp = root.AddComponent<PopUpManager>();
+
+        var canvas = global::Build.Canvas(root.transform);
 
         var gdpr = Pop("GdprPop", canvas.transform, "We use data to show ads. Do you agree?");
         global::Build.Button("Accept", gdpr.transform, popUp.OnAcceptGDPR, -200, -200);
@@ -98,7 +108,7 @@ public static class InitScene
         global::Build.Button("Accept", firstPlay.transform, popUp.OnAcceptPresent, 0, -200);
         global::Build.Set(popUp, "firstPlayPop", firstPlay);
 
-        return app;
+        return root;
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ public static class PortalScene
     public static void Build()
     {
         var camera = InitScene.MainCamera();
+        var popUps = InitScene.PopUps();
 
         // Prefabs the scene instantiates, under an inactive holder so they never run themselves.
         var holder = global::Build.Root("Prefabs");
@@ -60,6 +61,7 @@ public static class PortalScene
         global::Build.Set(controller, "settingPane", settingPane);
 
         camera.SetActive(true);
+        popUps.SetActive(true);
         portal.SetActive(true);
         ui.SetActive(true);
     }

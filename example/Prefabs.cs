@@ -119,6 +119,7 @@ public static class Prefabs
     {
         var obj = global::Build.Object("Bullet", parent);
         obj.layer = BulletLayer;
+        obj.tag = "Debri";
         var rb = obj.AddComponent<Rigidbody>();
         rb.useGravity = false;
         rb.mass = 1f;

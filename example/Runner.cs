@@ -220,12 +220,11 @@ public class Runner
     }
 
     /// <summary>
-    /// The pop-ups of the kept App object are drawn over the scene; within each, the newest is on
-    /// top.
+    /// The scene's pop-ups are drawn over the rest of it; within each, the newest is on top.
     /// </summary>
     private static long OnTop(Button button)
     {
-        return (button.transform.root.name == "App" ? 1L << 40 : 0) + button.GetInstanceID();
+        return (button.transform.root.name == "PopUps" ? 1L << 40 : 0) + button.GetInstanceID();
     }
 
     private static void Show()

@@ -276,6 +276,7 @@ public class GameController : MonoBehaviour {
         AudioManager.ShortVibe();
         data.HitCoin();
         fx.Coin(coin, rocket.gameObject);
+        ui.UpdateScore();
     }
 
     public void MovedCoinFx()
@@ -295,6 +296,7 @@ public class GameController : MonoBehaviour {
         rocket.LvupAttack();
         fx.Attack(attack, rocket.gameObject);
         ui.UpdateAttack(rocket.AttackLv);
+        ui.UpdateScore();
     }
 
     public void EnergyCharge(float ratio)

@@ -23,7 +23,7 @@ public class RocketInfoPane : MonoBehaviour
         set { uiController = value; }
     }
 
-    void Start() {
+    void Awake() {
         OnCloseToRewardPane();
     }
 

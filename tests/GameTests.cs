@@ -229,6 +229,7 @@ public class GameTests
         Drop(Prefabs.Coin, 0, 1.4f);
         s.Run("wait 0.05");
         Assert.Equal(1, Gc.Data.Coin);
+        Assert.Equal(Gc.Data.Score.ToString("N0"), Session.Text("Score"));
         var logo = Object.FindObjectOfType<GetCoinMover>();
         s.Run("wait 0.5");
         var at = logo.transform.position;
@@ -243,6 +244,7 @@ public class GameTests
         Drop(Prefabs.Attack, 0, 1.4f);
         s.Run("wait 0.05");
         Assert.Equal(2, Gc.RocketAttackLv);
+        Assert.Equal(Gc.Data.Score.ToString("N0"), Session.Text("Score"));
         Assert.Equal(36, Count<BulletBehaviour>());
         Assert.Null(Session.Active("AttackPane"));
         s.Run("wait 0.25");

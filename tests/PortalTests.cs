@@ -49,12 +49,13 @@ public class PortalTests
     public void RocketInfoShowsTheRocketAndItsButtons()
     {
         var s = Session.AtPortal();
-        s.Run("click RocketFrame:0");
+        s.Run("click RocketFrame:0", "wait 0.1");
         Assert.Equal("Starter", Session.Text("RocketName"));
         Assert.Equal("100", Session.Text("Energy"));
         Assert.Equal("Wide Shot", Session.Text("Weapon"));
         Assert.NotNull(Session.Active("Selected"));
         Assert.Null(Session.Active("Buy"));
+        Assert.Null(Session.Active("Ad"));
 
         s.Run("click Close", "click RocketFrame:5");
         Assert.Equal("Hornet", Session.Text("RocketName"));

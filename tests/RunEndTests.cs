@@ -55,14 +55,18 @@ public class RunEndTests
         float y = line.position.y;
         s.Run("wait 0.5");
         Assert.True(line.position.y < y - 1);
+        Until(s, () => Find<BulletBehaviour>() != null);
         float speed = debri.GetComponent<Rigidbody>().velocity.y;
         Assert.True(speed < -4);
 
         s.Run("click Pause");
         var at = debri.transform.position;
+        var bullet = Find<BulletBehaviour>().transform;
+        var bulletAt = bullet.position;
         y = line.position.y;
         s.Run("wait 0.5");
         Assert.Equal(at, debri.transform.position);
+        Assert.Equal(bulletAt, bullet.position);
         Assert.Equal(y, line.position.y);
         Assert.True(Session.Active("BackDebri").GetComponent<ParticleSystem>().isPaused);
         Assert.True(Rocket.GetComponentInChildren<ParticleSystem>().isPaused);
@@ -178,8 +182,14 @@ public class RunEndTests
         Meteors();
         s.Run("wait 6");
         Assert.NotNull(Session.Active("ReviewPop"));
+        int coin = DataManager.Coin;
+        var printed = s.Run("click Accept");
+        Assert.DoesNotContain("[Error]", printed);
+        Assert.Contains("[OpenURL] " + talbelio.ReviewManager.STORE_URL, printed);
+        Assert.Null(Session.Active("ReviewPop"));
+        Assert.Equal(coin + 100, DataManager.Coin);
 
-        s.Run("click Close", "click Retry", "wait 0.1");
+        s.Run("click Retry", "wait 0.1");
         Set(Gc.Data, "score", 13000UL);
         Meteors();
         s.Run("wait 6");
