@@ -153,10 +153,9 @@ public class Runner
     }
 
     /// <summary>
-    /// The finger moves to X Y. Exactly one 0.02 s physics step uses that move: the frame that
-    /// reports it sets the rocket's move in Update, Stationary frames follow while no step would
-    /// run, and the frame whose step uses the move reports Moved again at the same spot (delta 0),
-    /// which stops the move after that step.
+    /// The finger moves to X Y and is then held still: the frame that reports Moved sets the
+    /// rocket's move in Update, and Stationary frames follow up to and including the frame whose
+    /// 0.02 s physics step uses that move.
     /// </summary>
     private void Drag(float x, float y)
     {
@@ -170,7 +169,6 @@ public class Runner
         Frame();
         while (!NextFrameSteps())
             Frame();
-        phase = TouchPhase.Moved;
         Frame();
     }
 

@@ -5,7 +5,7 @@ public static class DifficultyData {
 	public static Difficulty SelectedDifficulty;
 
     public static void SetDifficulty (int i){
-        SelectedDifficulty = Difficulty.Normal;
+        SelectedDifficulty = (Difficulty)i;
     }
     public static void ChangeDifficulty (int i) {
 

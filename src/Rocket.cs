@@ -186,6 +186,7 @@ public class Rocket : RigidBodyBehaviour
         if (moveX != 0)
         { 
             rb.MovePosition(transform.position + transform.right * moveX);
+            moveX = 0;
         }
 
         if (transform.position.x > ScreenData.Right - bodyHalfScale

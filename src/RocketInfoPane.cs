@@ -24,7 +24,7 @@ public class RocketInfoPane : MonoBehaviour
     }
 
     void Awake() {
-        OnCloseToRewardPane();
+        toRewardPane.SetActive(false);
     }
 
     public void OnShowRocketPane(int rocketId){

@@ -91,6 +91,8 @@ public class GameTests
         s.Run("touch 540 300", "drag 700 300");
         Assert.Equal(160 * 22.5f / 1080, Rocket.transform.position.x, 3);
         Assert.Equal(340f, Rocket.Body.transform.rotation.eulerAngles.z, 1);
+        s.Run("wait 1");
+        Assert.Equal(160 * 22.5f / 1080, Rocket.transform.position.x, 3);
         s.Run("drag 1080 300");
         Assert.Equal(11.25f - 1, Rocket.transform.position.x, 3);
         s.Run("drag 0 300");

@@ -49,7 +49,8 @@ public class PortalTests
     public void RocketInfoShowsTheRocketAndItsButtons()
     {
         var s = Session.AtPortal();
-        s.Run("click RocketFrame:0", "wait 0.1");
+        Assert.Single(s.Run("click RocketFrame:0").Split('\n'), l => l == "[Audio] play Click");
+        s.Run("wait 0.1");
         Assert.Equal("Starter", Session.Text("RocketName"));
         Assert.Equal("100", Session.Text("Energy"));
         Assert.Equal("Wide Shot", Session.Text("Weapon"));

@@ -128,6 +128,8 @@ public class RuleTests
         for (int i = 0; i < 4; i++)
             DifficultyData.ChangeDifficulty(1);
         Assert.Equal(Difficulty.Deadly, DifficultyData.SelectedDifficulty);
+        DifficultyData.SetDifficulty(2);
+        Assert.Equal(Difficulty.Hard, DifficultyData.SelectedDifficulty);
     }
 
     [Fact]
