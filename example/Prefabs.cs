@@ -186,8 +186,7 @@ public static class Prefabs
     {
         var obj = global::Build.Object(name, parent);
         obj.AddComponent<ParticleSystem>();
-        if (obj.GetComponent<ParticleSystemRenderer>() == null)
-            obj.AddComponent<ParticleSystemRenderer>();
+        obj.AddComponent<ParticleSystemRenderer>();
         obj.AddComponent<talbelio.AutoGameObjectDeleter>().lifeTime = lifeTime;
         return obj;
     }

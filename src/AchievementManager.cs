@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -9,36 +10,29 @@ public static class AchievementManager
 
     public static void SendScore(long score)
     {
-        if(Social.localUser.authenticated)
-        {
-            ReportScore(score);
-            return;
-        }
-
-        Social.localUser.Authenticate(success =>
-        {
-            if(success)
-                ReportScore(score);
-        });
+        SignedIn(() => Social.ReportScore(score, LEADERBOARD_ID, success => { }));
     }
 
     public static void ShowRanking()
     {
+        SignedIn(Social.ShowLeaderboardUI);
+    }
+
+    /// <summary>
+    /// Runs the action at once when signed in, else after a successful sign-in.
+    /// </summary>
+    private static void SignedIn(Action action)
+    {
         if(Social.localUser.authenticated)
         {
-            Social.ShowLeaderboardUI();
+            action();
             return;
         }
 
         Social.localUser.Authenticate(success =>
         {
             if(success)
-                Social.ShowLeaderboardUI();
+                action();
         });
-    }
-
-    private static void ReportScore(long score)
-    {
-        Social.ReportScore(score, LEADERBOARD_ID, success => { });
     }
 }

@@ -50,8 +50,7 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager>
     /// </summary>
     public static void ShortVibe()
     {
-        if(DataManager.IsVibe)
-            Handheld.Vibrate();
+        Vibe();
     }
 
     #endregion
