@@ -194,7 +194,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
         /// <summary>Null, with an error, when the rect is not inside the texture.</summary>
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
@@ -206,7 +205,7 @@ namespace UnityEngine
                 Debug.LogError("Could not create sprite: the rect lies outside the texture.");
                 return null;
             }
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+            return new Sprite { texture = texture, rect = rect, name = texture.name };
         }
     }
 

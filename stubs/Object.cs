@@ -61,10 +61,6 @@ namespace UnityEngine
             return (T)Clone(original, parent, true);
         }
 
-        public static Object Instantiate(Object original) => Clone(original, null, false);
-
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, true);
-
         /// <summary>Takes effect at the end of the frame: a GameObject with its children, or one component.</summary>
         public static void Destroy(Object obj)
         {
@@ -115,13 +111,6 @@ namespace UnityEngine
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
             var root = original as GameObject ?? (original as Component)?.gameObject;
-            if (root == null)
-            {
-                var copy = (Object)original.MemberwiseClone();
-                copy.instanceId = ++lastInstanceId;
-                copy.objName = original.objName + "(Clone)";
-                return copy;
-            }
 
             var map = new Dictionary<object, Object>(ReferenceEqualityComparer.Instance);
             var originals = new List<GameObject>();
