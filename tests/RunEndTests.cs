@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -18,14 +17,6 @@ public class RunEndTests
     {
         for (int i = 0; i < 4; i++)
             Drop(Prefabs.Meteo, Rocket.transform.position.x, Rocket.transform.position.y + 2 + i * 3);
-    }
-
-    /// <summary>
-    /// A private field set as a memory editor (or a long run) would leave it.
-    /// </summary>
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     /// <summary>
@@ -122,7 +113,7 @@ public class RunEndTests
         s.Run("click Start", "wait 4.1", "click Go");
         Drop(Prefabs.Coin, Rocket.transform.position.x, Rocket.transform.position.y + 1);
         s.Run("wait 0.5");
-        Set(Gc.Data, "score", 40000UL);
+        Build.Set(Gc.Data, "score", 40000UL);
         Meteors();
         s.Run("wait 2.6");
         Assert.Null(Session.Active("ContinuePane"));
@@ -178,7 +169,7 @@ public class RunEndTests
     {
         var s = Session.AtPortal(() => DataManager.EndTutorial());
         s.Run("click Start", "wait 0.1");
-        Set(Gc.Data, "score", 12000UL);
+        Build.Set(Gc.Data, "score", 12000UL);
         Meteors();
         s.Run("wait 6");
         Assert.NotNull(Session.Active("ReviewPop"));
@@ -190,7 +181,7 @@ public class RunEndTests
         Assert.Equal(coin + 100, DataManager.Coin);
 
         s.Run("click Retry", "wait 0.1");
-        Set(Gc.Data, "score", 13000UL);
+        Build.Set(Gc.Data, "score", 13000UL);
         Meteors();
         s.Run("wait 6");
         Assert.Equal(13000UL, DataManager.GetBestScore(Difficulty.Easy));
@@ -211,8 +202,8 @@ public class RunEndTests
         s.Run("focus off");
         Assert.False(data.IsPlaying);
         Assert.NotNull(Session.Active("Go"));
-        Set(data, "score", 99999UL);
-        Set(data, "coin", 999);
+        Build.Set(data, "score", 99999UL);
+        Build.Set(data, "coin", 999);
         s.Run("focus on");
         Assert.Equal(score, data.Score);
         Assert.Equal(1, data.Coin);
