@@ -8,9 +8,9 @@ public class MachineGun : Weapon {
         // z is dropped to 0 so bullets stay on the game plane.
         bullet.transform.position = new Vector3(transform.position.x, transform.position.y);
 
-        Quaternion roket = rocket.Body.transform.rotation;
+        Quaternion rotation = rocket.Body.transform.rotation;
         // Fires along the rocket body's facing.
-        Vector3 speed = roket * new Vector3(0, SHOT_SPEED, 0);
+        Vector3 speed = rotation * new Vector3(0, SHOT_SPEED, 0);
         bullet.GetComponent<Rigidbody>().AddForce(speed);
     }
 

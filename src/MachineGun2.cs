@@ -23,8 +23,8 @@ public class MachineGun2 : Weapon {
             GameObject bullet = CreateBullet(gc);
             bullet.transform.position = new Vector3(transform.position.x + startShift - (dist * i), transform.position.y);
 
-            Quaternion roket = rocket.Body.transform.rotation;
-            Vector3 speed = roket * new Vector3(0, SHOT_SPEED, 0);
+            Quaternion rotation = rocket.Body.transform.rotation;
+            Vector3 speed = rotation * new Vector3(0, SHOT_SPEED, 0);
             bullet.GetComponent<Rigidbody>().AddForce(speed);
         }
     }

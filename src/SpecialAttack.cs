@@ -26,8 +26,8 @@ public class SpecialAttack : Weapon {
 	    for (int i = 0; i < arrow; i++) {
 		    GameObject bullet = CreateBullet (gc);
 
-		    Quaternion roket = transform.rotation * Quaternion.Euler (0, 0, 10 * i);
-		    Vector3 speed = roket * new Vector3 (0, SHOT_SPEED, 0);
+		    Quaternion rotation = transform.rotation * Quaternion.Euler (0, 0, 10 * i);
+		    Vector3 speed = rotation * new Vector3 (0, SHOT_SPEED, 0);
 		    bullet.GetComponent<Rigidbody> ().AddForce (speed);
 	    }
     }

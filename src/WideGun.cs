@@ -27,8 +27,8 @@ public class WideGun : Weapon {
         for (int i = 0; i < len; i++) {
             GameObject bullet = CreateBullet(gc);
 
-            Quaternion roket = Quaternion.Euler(0, 0, start + (degree * i)) * rocket.Body.transform.rotation;
-            Vector3 speed = roket * new Vector3(0, SHOT_SPEED, 0);
+            Quaternion rotation = Quaternion.Euler(0, 0, start + (degree * i)) * rocket.Body.transform.rotation;
+            Vector3 speed = rotation * new Vector3(0, SHOT_SPEED, 0);
             bullet.GetComponent<Rigidbody>().AddForce(speed);
         }
     }
