@@ -34,7 +34,7 @@ public class CountDownText : MonoBehaviour {
         float time = 60f;
         while (time >= 0) {
             // Over 61 frames the value goes from old to new, since time/60 runs from 1 down to 0.
-            SetIntWithFormat((int)Mathf.RoundToInt(Mathf.Lerp((float)currentCoin, oldCoin, (time / 60f))));
+            SetIntWithFormat(Mathf.RoundToInt(Mathf.Lerp(currentCoin, oldCoin, (time / 60f))));
             // A coin sound plays every frame of the count.
             AudioManager.Se(SeData.Coin);
             yield return null;

@@ -166,7 +166,7 @@ public class DebrisBorner : GameBehaviour {
         // Integer division truncates before CeilToInt, so this compares whole-row indices.
         if (Mathf.CeilToInt(count / 5) < Mathf.CeilToInt(total / 5))
         {
-            posx = -10 + (float)(count % 5) * 5;
+            posx = -10 + (count % 5) * 5;
         }else{
             posx = -((total - 1 - Mathf.FloorToInt(count / 5) * 5) / 2.0f * 5) + (count % 5) * 5;
         }

@@ -16,7 +16,7 @@ public static class DifficultyData {
         if (n < 0) n = 0;
         else if (n >= 4) n = 3;
 
-        SelectedDifficulty = (Difficulty)System.Enum.ToObject (typeof (Difficulty), n);
+        SelectedDifficulty = (Difficulty)n;
     }
 
     /// <summary>

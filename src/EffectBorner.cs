@@ -56,7 +56,7 @@ public class EffectBorner : GameBehaviour
         colorModule.color = colorGradient;
         // Only x is clamped to the screen edges, so a rocket destroyed while off screen still
         // explodes where the player can see it.
-        var pos = new Vector3(rocket.transform.position.x, rocket.transform.position.y, rocket.transform.position.z);
+        var pos = rocket.transform.position;
         pos.x = Mathf.Min(ScreenData.Right, pos.x);
         pos.x = Mathf.Max(ScreenData.Left, pos.x);
         origin.transform.position = pos;

@@ -274,7 +274,7 @@ public class GameData
     {
         // Grants at most one coin per 10000 score gained since the last one. The last coin is set
         // at the current score, so any extra over 10000 is dropped.
-        if(lastCoinBornScore + 10000 <= score)
+        if(lastCoinBornScore + COIN_PER_SCORE <= score)
         {
             lastCoinBornScore = score;
             return true;

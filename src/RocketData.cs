@@ -102,8 +102,7 @@ public static class RocketManager {
     public static RocketData[] GetAllData () {
 
         RocketData[] data = new RocketData[Length];
-        int i;
-        for (i = 0; i < Length; i++) {
+        for (int i = 0; i < Length; i++) {
             data[i] = GetData (i);
         }
         return data;

@@ -21,15 +21,15 @@ namespace talbelio {
         private List<RANK_DATA> GetRanking() {
             List<RANK_DATA> ranks = new List<RANK_DATA>();
             string ranking = GameData.GetString(BS_SCORE_RANK, string.Empty);
-            bool isFirstTime = ranking == string.Empty ? true : false;
+            bool isFirstTime = ranking == string.Empty;
             // Every saved entry ends with '`', so the split yields 21 parts. Only the first 20 are
             // read.
-            string[] arr = ranking.Split("`".ToCharArray()[0]);
+            string[] arr = ranking.Split(SEP_RANK[0]);
             for(int i=0; i<LENGTH; i++) {
                 RANK_DATA rd = new RANK_DATA();
                 // Missing slots become placeholders with score 0 and MinValue.
                 if(!isFirstTime && i < arr.Length) { 
-                    string[] split = arr[i].Split(";".ToCharArray()[0]);
+                    string[] split = arr[i].Split(SEP[0]);
                     // Pairs with ToBinary in SaveRanking. Both formats must change together.
                     rd.dateTime = DateTime.FromBinary(Convert.ToInt64(split[0]));
                     rd.score = int.Parse(split[1]);
