@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 using static Session;
 
 /// <summary>
-/// Jobs 14 to 19: a run from its start, typed as a player would; objects that must be in a given
+/// A run from its start, typed as a player would; objects that must be in a given
 /// place are copies of the prefabs the scene wired, placed as DebrisBorner places them.
 /// </summary>
 public class GameTests

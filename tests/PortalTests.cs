@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 13: the start and the portal, typed as a player would.
+/// The start and the portal, typed as a player would.
 /// </summary>
 public class PortalTests
 {

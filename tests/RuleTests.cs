@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The rules the jobs rest on, through the game's own classes on a fresh save.
+/// The rules the game rests on, through the game's own classes on a fresh save.
 /// </summary>
 public class RuleTests
 {

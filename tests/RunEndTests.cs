@@ -6,7 +6,7 @@ using Xunit;
 using static Session;
 
 /// <summary>
-/// Jobs 20 to 23 and 25: pause, death and continue, the result, the app in the background and the
+/// Pause, death and continue, the result, the app in the background and the
 /// 2D contact check, typed as a player would; the runs end by meteors copied onto the rocket.
 /// </summary>
 public class RunEndTests
@@ -32,8 +32,8 @@ public class RunEndTests
     }
 
     /// <summary>
-    /// With the mends of RigidBodyBehaviour.OnResumeGame (a large debris keeps its speed) and of
-    /// the back lines (driven by GameController while playing).
+    /// RigidBodyBehaviour.OnResumeGame gives a large debris its speed back, and GameController
+    /// moves the back lines only while playing.
     /// </summary>
     [Fact]
     public void PauseFreezesTheRunGoResumesAtTheSameSpeedsBackSavesTheCoins()
@@ -215,8 +215,8 @@ public class RunEndTests
     }
 
     /// <summary>
-    /// With the mend of GameUiConrtoller.UpdateAttack (it starts the blink); the blink of the
-    /// game's start is over after 2 s.
+    /// GameUiConrtoller.UpdateAttack starts the blink; the blink of the game's start is over after
+    /// 2 s.
     /// </summary>
     [Fact]
     public void AttackLevelUpMakesTheAttackPaneBlink()
