@@ -238,11 +238,10 @@ public class Runner
             if (rocket != null)
             {
                 var p = rocket.transform.position;
-                var field = typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic);
-                var data = (RocketData)field.GetValue(rocket);
+                var data = RocketData(rocket);
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture,
                     "rocket ({0:0.00}, {1:0.00}) energy {2:0.#}/{3:0.#} attack {4}",
-                    p.x, p.y, data == null ? 0 : data.Energy, data == null ? 0 : data.MaxEnergy, rocket.AttackLv));
+                    p.x, p.y, data.Energy, data.MaxEnergy, rocket.AttackLv));
             }
             else
             {
@@ -255,6 +254,14 @@ public class Runner
     }
 
     /// <summary>
+    /// The rocket's energy and attack, which Rocket keeps to itself.
+    /// </summary>
+    public static RocketData RocketData(Rocket rocket)
+    {
+        return (RocketData)typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rocket);
+    }
+
+    /// <summary>
     /// The active root objects, in the order they were made.
     /// </summary>
     private static List<Transform> Roots()
@@ -262,7 +269,7 @@ public class Runner
         var roots = new List<Transform>();
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.parent == null && t.gameObject.activeInHierarchy)
+            if (t.parent == null)
                 roots.Add(t);
         }
         roots.Sort((a, b) => a.gameObject.GetInstanceID().CompareTo(b.gameObject.GetInstanceID()));
@@ -296,13 +303,7 @@ public class Runner
 
     private static int Count<T>() where T : Component
     {
-        int n = 0;
-        foreach (var c in UnityEngine.Object.FindObjectsOfType<T>())
-        {
-            if (c.gameObject.activeInHierarchy)
-                n++;
-        }
-        return n;
+        return UnityEngine.Object.FindObjectsOfType<T>().Length;
     }
 
     #endregion

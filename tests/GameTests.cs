@@ -14,7 +14,7 @@ public class GameTests
 {
     // The type's name is the property's, so the using static import can't serve it.
     private static Rocket Rocket => Session.Rocket;
-    private static RocketData Data => RocketData(Rocket);
+    private static RocketData Data => Runner.RocketData(Rocket);
 
     /// <summary>
     /// A later game (the tutorial done) with the rocket unlocked and selected; the portal clicks

@@ -83,7 +83,7 @@ public class RunEndTests
         Assert.True(rocket.transform.position.x > 3);
         Meteors();
         s.Run("wait 0.5");
-        Assert.Equal(0f, RocketData(rocket).Energy);
+        Assert.Equal(0f, Runner.RocketData(rocket).Energy);
         Assert.True(rocket.Body.transform.localScale.x > 1.5f);
         var printed = Until(s, () => Session.Active("ContinuePane") != null);
         Assert.Contains("[Screenshot] " + ScreenCaptureManager.ImagePath, printed);
@@ -94,7 +94,7 @@ public class RunEndTests
         s.Run("click Continue");
         Assert.Null(Session.Active("ContinuePane"));
         Assert.True(rocket.gameObject.activeSelf && Gc.Data.IsPlaying);
-        Assert.Equal(RocketData(rocket).MaxEnergy, RocketData(rocket).Energy);
+        Assert.Equal(Runner.RocketData(rocket).MaxEnergy, Runner.RocketData(rocket).Energy);
         Assert.Equal(0f, rocket.transform.position.x);
 
         s.Run("wait 1");

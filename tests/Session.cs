@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -94,14 +93,6 @@ public class Session
     public static Rocket Rocket
     {
         get { return Find<Rocket>(); }
-    }
-
-    /// <summary>
-    /// The rocket's energy and attack, which Rocket keeps to itself.
-    /// </summary>
-    public static RocketData RocketData(Rocket rocket)
-    {
-        return (RocketData)typeof(Rocket).GetField("data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(rocket);
     }
 
     /// <summary>
