@@ -56,12 +56,6 @@ namespace UnityEngine
                 if (co.owner == this && co.methodName == methodName)
                     co.finished = true;
         }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-                routine.finished = true;
-        }
     }
 
     public class YieldInstruction { }

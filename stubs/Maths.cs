@@ -10,9 +10,6 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-
-
-
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -71,7 +68,6 @@ namespace UnityEngine
         // Unity's order: z first, then x, then y (degrees).
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
@@ -193,9 +189,6 @@ namespace UnityEngine
 
         // Both ends included, as Unity's float Range.
         public static float Range(float min, float max) => min + (max - min) * (float)random.NextDouble();
-
-        // Max excluded, as Unity's int Range; min when the range is empty.
-        public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
     }
 
     public struct Rect

@@ -92,12 +92,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();
-            if (typeof(T) == typeof(GameObject) || typeof(T) == typeof(Object))
-            {
-                foreach (var go in Player.objects)
-                    if (go.activeInHierarchy && go is T t)
-                        found.Add(t);
-            }
             foreach (var c in Player.components)
                 if (!c.destroyed && c is T t && c.gameObject.activeInHierarchy)
                     found.Add(t);

@@ -37,9 +37,7 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right => rotation * new Vector3(1, 0, 0);
-
-        public Vector3 up => rotation * new Vector3(0, 1, 0);
+        public Vector3 right => rotation * Vector3.right;
 
         public Transform parent { get => parentValue; set => SetParent(value); }
 
@@ -59,9 +57,7 @@ namespace UnityEngine
         }
 
         /// <summary>Keeps the world position, rotation and scale.</summary>
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
-        public void SetParent(Transform parent, bool worldPositionStays)
+        public void SetParent(Transform parent)
         {
             for (var t = parent; t != null; t = t.parentValue)
                 if (t == this)
@@ -71,13 +67,10 @@ namespace UnityEngine
             var worldRotation = rotation;
             var worldScale = lossyScale;
             Link(parent);
-            if (worldPositionStays)
-            {
-                position = worldPosition;
-                rotation = worldRotation;
-                var p = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
-                localScale = new Vector3(Divide(worldScale.x, p.x), Divide(worldScale.y, p.y), Divide(worldScale.z, p.z));
-            }
+            position = worldPosition;
+            rotation = worldRotation;
+            var p = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
+            localScale = new Vector3(Divide(worldScale.x, p.x), Divide(worldScale.y, p.y), Divide(worldScale.z, p.z));
             gameObject.HierarchyChanged(wasActive);
         }
 
