@@ -79,13 +79,11 @@ public static class AdManager
     #region ### Interstitial ###
 
     /// <summary>
-    /// The placement names where in the game the ad was shown, for the log.
+    /// The placement names where in the game the ad was shown, for the log. Callers check
+    /// IsReadyInterstitialMovie first.
     /// </summary>
     public static void StartInterstitial(string placement)
     {
-        if(!IsReadyInterstitialMovie)
-            return;
-
         var options = new ShowOptions { resultCallback = result => Debug.Log("Interstitial " + placement + ": " + result) };
         Advertisement.Show(INTERSTITIAL_PLACEMENT, options);
     }
